@@ -80,7 +80,6 @@ public class Host
 	{
 		string[] words = pStrLine.Split(new char[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
 		if (words.Length == 0) return;
-		Ball oBall = Object.FindObjectOfType<Ball>();
 		switch (words[0])
 		{
 			case "click":
@@ -105,6 +104,7 @@ public class Host
 				Show();
 				break;
 			default:
+				Ball oBall = Object.FindObjectOfType<Ball>();
 				if (!oBall)
 				{
 					Console.WriteLine("no ball in play");

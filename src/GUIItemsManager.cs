@@ -25,12 +25,6 @@ public class GUIItemsManager : MonoBehaviour
 
 	#endregion //public Fields
 
-	#region private Fields
-
-	private int miEntryAnimsRunning;
-
-	#endregion //private Fields
-
 	#region public Methods
 
 	/// <summary>
@@ -39,15 +33,7 @@ public class GUIItemsManager : MonoBehaviour
 	public void Init()
 	{
 		meState = eGUI_ITEMS_MANAGER_STATE.Entry;
-		MenuItemEntryAnim[] entryAnims = GetComponentsInChildren<MenuItemEntryAnim>();
-
-		// One more than the animations, ended at once below, so a screen without any settles too.
-		miEntryAnimsRunning = entryAnims.Length + 1;
-		foreach (MenuItemEntryAnim entryAnim in entryAnims)
-		{
-			entryAnim.Play(OnEntryAnimationEnded);
-		}
-		OnEntryAnimationEnded();
+		MenuItemAnim.PlayAll(GetComponentsInChildren<MenuItemEntryAnim>(), OnEntryAnimationsEnded);
 	}
 
 	public virtual void OnSelectedEvent(GUIItem item)
@@ -61,12 +47,11 @@ public class GUIItemsManager : MonoBehaviour
 	#endregion //public Methods
 
 	/// <summary>
-	/// The last one to end settles the screen, unless it has begun closing.
+	/// Settles the screen, unless it has begun closing.
 	/// </summary>
-	private void OnEntryAnimationEnded()
+	private void OnEntryAnimationsEnded()
 	{
-		miEntryAnimsRunning--;
-		if (miEntryAnimsRunning == 0 && meState == eGUI_ITEMS_MANAGER_STATE.Entry)
+		if (meState == eGUI_ITEMS_MANAGER_STATE.Entry)
 		{
 			meState = eGUI_ITEMS_MANAGER_STATE.Settled;
 			OnEntryAnimationCompleted();

@@ -23,6 +23,29 @@ public abstract class MenuItemAnim : MonoBehaviour
 
 	#endregion //private Fields
 
+	/// <summary>
+	/// Plays the animations and calls pOnAllEnded when the last has ended, at once if there are none.
+	/// </summary>
+	public static void PlayAll(MenuItemAnim[] pAnims, System.Action pOnAllEnded)
+	{
+		int iRunning = pAnims.Length;
+		if (iRunning == 0)
+		{
+			pOnAllEnded();
+		}
+		foreach (MenuItemAnim anim in pAnims)
+		{
+			anim.Play(() =>
+			{
+				iRunning--;
+				if (iRunning == 0)
+				{
+					pOnAllEnded();
+				}
+			});
+		}
+	}
+
 	public void Play(System.Action pOnEnded)
 	{
 		mOnEnded = pOnEnded;

@@ -14,12 +14,6 @@ public class ScreenManager : MonoBehaviour
 
 	#endregion //public Fields
 
-	#region private Fields
-
-	private int miExitAnimsRunning;
-
-	#endregion //private Fields
-
 	#region public Methods
 
 	/// <summary>
@@ -28,15 +22,7 @@ public class ScreenManager : MonoBehaviour
 	public void closeScreenManager()
 	{
 		GetComponent<GUIItemsManager>().meState = eGUI_ITEMS_MANAGER_STATE.Exit;
-		MenuItemExitAnim[] exitAnims = GetComponentsInChildren<MenuItemExitAnim>();
-
-		// One more than the animations, ended at once below, so a screen without any closes too.
-		miExitAnimsRunning = exitAnims.Length + 1;
-		foreach (MenuItemExitAnim exitAnim in exitAnims)
-		{
-			exitAnim.Play(OnExitAnimationEnded);
-		}
-		OnExitAnimationEnded();
+		MenuItemAnim.PlayAll(GetComponentsInChildren<MenuItemExitAnim>(), OnExitAnimationsEnded);
 	}
 
 	/// <summary>
@@ -56,12 +42,8 @@ public class ScreenManager : MonoBehaviour
 
 	#endregion //public Methods
 
-	private void OnExitAnimationEnded()
+	private void OnExitAnimationsEnded()
 	{
-		miExitAnimsRunning--;
-		if (miExitAnimsRunning == 0)
-		{
-			Destroy(gameObject);
-		}
+		Destroy(gameObject);
 	}
 }

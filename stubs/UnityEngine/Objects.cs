@@ -162,7 +162,6 @@ namespace UnityEngine
 
     public class MonoBehaviour : Component
     {
-        internal bool mbAwoken;
         internal bool mbStarted;
 
         /// <summary>Calls the named method of this behaviour pfTime seconds later, unless it is destroyed by then.</summary>
