@@ -317,7 +317,7 @@ public class Host
 		Button(oScreen, "AchievementButton", 0.5f, 0.4f);
 		Button(oScreen, "ShopButton", 0.5f, 0.5f);
 		Button(oScreen, "SettingButton", 0.6f, 0.5f).GetComponent<MenuItemEntryAnim>()._EndPos = new Vector3(0.07f, 0.1f, 0.9f);
-		Item(oScreen, "ButtonHolderBG", -1f, 0.6f);
+		Item(oScreen, "ButtonHolderBG", -1f, 0.6f).GetComponent<MenuItemExitAnim>()._EndScale = new Vector3(0.1f, 0f, 1f);
 		Toggle(oScreen, "MusicButton", "Music", 0.6f);
 		Toggle(oScreen, "SoundButton", "Sound", 0.6f);
 		return oScreen;

@@ -516,6 +516,7 @@ public class Ball : MonoBehaviour, IObject
                 mbGoalDone = true;
                 mGameManager.Score += _iGoal;
                 mGameManager.InstantiateText(obj.transform.position, _iGoal);
+                mGameManager.UpdateScoreText();
                 mGameManager.GoalDone++;
                 mGameManager.PlayBallThroughPostStandSound(1f);
             }

@@ -146,8 +146,8 @@ public class MainMenuHandler : GUIItemsManager
     	
         #region Setting position scale
 
-        mv3PosBtnHolderClose = mscrExitMusicBtn._EndPos;
-        mv3ScaleBtnHolderClose = mscrExitMusicBtn._EndScale;
+        mv3PosBtnHolderClose = mscrExitBtnHoler._EndPos;
+        mv3ScaleBtnHolderClose = mscrExitBtnHoler._EndScale;
 
         mv3PosMusicBtnClose = mscrExitMusicBtn._EndPos;
         mv3PosSoundBtnClose = mscrExitSoundBtn._EndPos;
@@ -314,6 +314,7 @@ public class MainMenuHandler : GUIItemsManager
 	
 	private void StartFadeOut()
 	{
+	    mbFadeIn     = false;
 	    mbFadeOut 	 = true;
 	}
 	

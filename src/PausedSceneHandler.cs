@@ -219,6 +219,7 @@ public class PausedSceneHandler : GUIItemsManager
 	
 	private void OnMenuButtonClicked()
 	{
+        mbResumeButtonCliked = true;
         mGameManager.DestroyGamePlayScreen();
 
 		// "" + 1 sends the argument as the string "1".
@@ -233,6 +234,7 @@ public class PausedSceneHandler : GUIItemsManager
 	
 	private void OnRetryButtonClicked()
 	{
+        mbResumeButtonCliked = true;
 		mGameManager.LoadLevel(mGameManager.LevelNumber);
 		
 		PlaySoundOnExit();

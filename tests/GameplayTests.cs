@@ -84,6 +84,7 @@ public class GameplayTests : HostTest
 		Assert.Equal(1, Game.GoalDone);
 		Assert.Contains("sound BallThroughPostStand 1", output);
 		Assert.Contains("+ GoalEffect", output);
+		Assert.Contains("text ScoreText: 100", output);
 
 		Run("enter EdgeCollider1", "enter EdgeCollider2", "enter EdgeCollider3");
 		Assert.Equal(1, Game.GoalDone);

@@ -77,6 +77,17 @@ public class MainMenuTests : HostTest
 	}
 
 	[Fact]
+	public void PlayWhileTheBeamFadesInFadesItOutAndLeavesItAlone()
+	{
+		Menu._fFadeInTime = 2f;
+		Run("wait 1", "click PlayButton");
+		Beam oBeam = Object.FindObjectOfType<Beam>();
+
+		Assert.Contains("- Beam", Run("wait 0.8"));
+		Assert.Equal(0f, oBeam.renderer.material.color.a);
+	}
+
+	[Fact]
 	public void StarEffectCameraGoesItsDelayAfterTheBeam()
 	{
 		Run("wait 1", "click PlayButton", "wait 0.5");
@@ -110,6 +121,7 @@ public class MainMenuTests : HostTest
 
 		Run("click SettingButton", "wait 1", "click SoundOff");
 		Assert.Equal(0f, GameObject.Find("ButtonHolderBG").transform.localScale.y);
+		Assert.Equal(new Vector3(0.1f, 0f, 1f), GameObject.Find("ButtonHolderBG").GetComponent<MenuItemExitAnim>()._EndScale);
 		Assert.Equal(0, Stored("Sound"));
 		Assert.NotNull(GameObject.Find("SoundOff"));
 	}

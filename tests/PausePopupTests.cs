@@ -39,6 +39,15 @@ public class PausePopupTests : HostTest
 		Assert.Equal(1, Count(output, "platform background ads Deactivate"));
 		Assert.Contains("- PausedScreen", output);
 		Assert.NotNull(BallInPlay);
+
+		Run("pause", "wait 1");
+		output = Run("click RetryButton", "key escape", "wait 1");
+		Assert.Equal(5, Count(output, "sound Popup 1"));
+		Assert.Equal(1, Count(output, "platform background ads Deactivate"));
+
+		Run("pause", "wait 1");
+		output = Run("click MenuButton", "key escape");
+		Assert.DoesNotContain("platform background ads Deactivate", output);
 	}
 
 	[Fact]
