@@ -36,14 +36,14 @@ public class MainMenuHandler : GUIItemsManager
     private MenuItemEntryAnim mscrEntrySettingBtn;
 
     private MenuItemEntryAnim mscrPlayImage;
-    private MenuItemEntryAnim mscrPlayerIMage;
+    private MenuItemEntryAnim mscrPlayerImage;
 
 	private GUIToggleButton mscrMusicToggleButton;
 	private GUIToggleButton mscrSoundToggleButton;
 
 	private MenuItemExitAnim mscrExitMusicBtn;
 	private MenuItemExitAnim mscrExitSoundBtn;
-	private MenuItemExitAnim mscrExitBtnHoler;
+	private MenuItemExitAnim mscrExitBtnHolder;
 	
 	#endregion //Menu Object
 
@@ -77,11 +77,11 @@ public class MainMenuHandler : GUIItemsManager
 
 	#region health
 	
-	private int piLevel;
+	private int miLevel;
 	
 	#endregion //Health
 
-	#region ButtonObjeect Scale and position
+	#region ButtonObject Scale and position
 	
 	private Vector3 mv3PosBtnHolderOpen;
 	private Vector3 mv3ScaleBtnHolderOpen;
@@ -95,7 +95,7 @@ public class MainMenuHandler : GUIItemsManager
 	private Vector3 mv3PosMusicBtnClose;
 	private Vector3 mv3PosSoundBtnClose;
 	
-	#endregion // ButtonObjeect Scale and position
+	#endregion // ButtonObject Scale and position
 
 	#region Unity Functions
 
@@ -137,17 +137,17 @@ public class MainMenuHandler : GUIItemsManager
 
         mscrExitMusicBtn = moMusicButton.GetComponent<MenuItemExitAnim>();
         mscrExitSoundBtn = moSoundButton.GetComponent<MenuItemExitAnim>();
-        mscrExitBtnHoler = moButtonHolder.GetComponent<MenuItemExitAnim>();
+        mscrExitBtnHolder = moButtonHolder.GetComponent<MenuItemExitAnim>();
         
         
 		mscrPlayImage = transform.Find("PlayImage").gameObject.GetComponent<MenuItemEntryAnim>();
-		mscrPlayerIMage = transform.Find("PlayerImage").gameObject.GetComponent<MenuItemEntryAnim>();
+		mscrPlayerImage = transform.Find("PlayerImage").gameObject.GetComponent<MenuItemEntryAnim>();
         #endregion //Menu step
     	
         #region Setting position scale
 
-        mv3PosBtnHolderClose = mscrExitBtnHoler._EndPos;
-        mv3ScaleBtnHolderClose = mscrExitBtnHoler._EndScale;
+        mv3PosBtnHolderClose = mscrExitBtnHolder._EndPos;
+        mv3ScaleBtnHolderClose = mscrExitBtnHolder._EndScale;
 
         mv3PosMusicBtnClose = mscrExitMusicBtn._EndPos;
         mv3PosSoundBtnClose = mscrExitSoundBtn._EndPos;
@@ -207,7 +207,7 @@ public class MainMenuHandler : GUIItemsManager
 		// Each sound is delayed by its item's entry delay so it plays as that item appears. Invoke
 		// uses method names as strings, so renaming a method silently breaks the call.
 		Invoke("PlayPlayImageSound", mscrPlayImage._InitialStartDelay);
-        Invoke("PlayPlayerSound", mscrPlayerIMage._InitialStartDelay);
+        Invoke("PlayPlayerSound", mscrPlayerImage._InitialStartDelay);
 
         // The counter is incremented before this check, so the prompt fires on visits 5, 10, 15
         // and so on.
@@ -358,11 +358,11 @@ public class MainMenuHandler : GUIItemsManager
 			}
 			else if(item.name == "MusicOn")
 			{
-				OnUISOundButtonClicked(item.name);
+				OnMusicButtonClicked(item.name);
 			}
 			else if(item.name == "MusicOff")
 			{
-				OnUISOundButtonClicked(item.name);
+				OnMusicButtonClicked(item.name);
 			}
             else if (item.name == "AchievementButton")
             {
@@ -508,7 +508,7 @@ public class MainMenuHandler : GUIItemsManager
 		Debug.Log(pStrName);	
 	}
 
-	private void OnUISOundButtonClicked(string pStrName)
+	private void OnMusicButtonClicked(string pStrName)
 	{
 		if(pStrName == "MusicOn")
 		{
@@ -573,18 +573,18 @@ public class MainMenuHandler : GUIItemsManager
 	{
 		mscrExitMusicBtn._EndPos = mv3PosMusicBtnOpen;
 		mscrExitSoundBtn._EndPos = mv3PosSoundBtnOpen;
-		mscrExitBtnHoler._EndPos = mv3PosBtnHolderOpen;
-		mscrExitBtnHoler._StartScale = mv3ScaleBtnHolderOpen;
-		mscrExitBtnHoler._EndScale = mv3ScaleBtnHolderOpen;
+		mscrExitBtnHolder._EndPos = mv3PosBtnHolderOpen;
+		mscrExitBtnHolder._StartScale = mv3ScaleBtnHolderOpen;
+		mscrExitBtnHolder._EndScale = mv3ScaleBtnHolderOpen;
 	}
 	
 	private void SetClosePositionScale()
 	{
    		mscrExitMusicBtn._EndPos = mv3PosMusicBtnClose;
 		mscrExitSoundBtn._EndPos = mv3PosSoundBtnClose;
-		mscrExitBtnHoler._EndPos = mv3PosBtnHolderClose;
-		mscrExitBtnHoler._StartScale = mv3ScaleBtnHolderClose;
-		mscrExitBtnHoler._EndScale = mv3ScaleBtnHolderClose;
+		mscrExitBtnHolder._EndPos = mv3PosBtnHolderClose;
+		mscrExitBtnHolder._StartScale = mv3ScaleBtnHolderClose;
+		mscrExitBtnHolder._EndScale = mv3ScaleBtnHolderClose;
     }
 
 	private void SetSoundButtonState()

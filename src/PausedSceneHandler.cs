@@ -22,7 +22,7 @@ public class PausedSceneHandler : GUIItemsManager
 	private GUIText	mgtTargetText;
 	
 	private bool mbTextAnimation;
-    private bool mbResumeButtonCliked;
+    private bool mbResumeButtonClicked;
 	
 	#endregion //private Fields
 
@@ -38,7 +38,7 @@ public class PausedSceneHandler : GUIItemsManager
 	
 	private float 	mfScale;
 	private float 	mfX;
-	private Vector2 v2TextScale;
+	private Vector2 mv2TextScale;
 	
 	#endregion //private variable
 
@@ -110,7 +110,7 @@ public class PausedSceneHandler : GUIItemsManager
 
 		// The resting title scale is captured before any wobble; z is not kept, and 1 is always
 		// written back.
-		v2TextScale = moPausedTextImage.transform.localScale;
+		mv2TextScale = moPausedTextImage.transform.localScale;
 
 		SetMusicButtonState();
 		SetSoundButtonState();
@@ -131,7 +131,7 @@ public class PausedSceneHandler : GUIItemsManager
 	{
 
         // The flag stops Escape from resuming a second time after the popup has begun closing.
-        if (Input.GetKeyDown(KeyCode.Escape) && !mbResumeButtonCliked)
+        if (Input.GetKeyDown(KeyCode.Escape) && !mbResumeButtonClicked)
         {
             OnPlayButtonClicked();
         }
@@ -145,14 +145,14 @@ public class PausedSceneHandler : GUIItemsManager
 			 mfScale = Mathf.Lerp(mfScale, 0f, Time.deltaTime*_fTextDumping);
 				 mfX += 1f/_fTextSmooth;
 			
-			  moPausedTextImage.transform.localScale = new Vector3( v2TextScale.x + mfScale * Mathf.Sin(mfX), 
-			                                                        v2TextScale.y + mfScale * Mathf.Sin(mfX),
+			  moPausedTextImage.transform.localScale = new Vector3( mv2TextScale.x + mfScale * Mathf.Sin(mfX), 
+			                                                        mv2TextScale.y + mfScale * Mathf.Sin(mfX),
 			                                                     				1);
 			if ( mfScale <= 0.00005f )
 			{
 				// Snaps to the exact resting scale, since the decay never reaches zero on its own.
-				moPausedTextImage.transform.localScale = new Vector3( v2TextScale.x, 
-		                                              				   v2TextScale.y, 1);
+				moPausedTextImage.transform.localScale = new Vector3( mv2TextScale.x, 
+		                                              				   mv2TextScale.y, 1);
 			mbTextAnimation = false; 
 			}
 		
@@ -192,11 +192,11 @@ public class PausedSceneHandler : GUIItemsManager
 			}
 			else if(item.name == "MusicOn")
 			{
-				OnUISOundButtonClicked(item.name);
+				OnMusicButtonClicked(item.name);
 			}
 			else if(item.name == "MusicOff")
 			{
-				OnUISOundButtonClicked(item.name);
+				OnMusicButtonClicked(item.name);
 			}
 		}
 	 
@@ -219,7 +219,7 @@ public class PausedSceneHandler : GUIItemsManager
 	
 	private void OnMenuButtonClicked()
 	{
-        mbResumeButtonCliked = true;
+        mbResumeButtonClicked = true;
         mGameManager.DestroyGamePlayScreen();
 
 		// "" + 1 sends the argument as the string "1".
@@ -234,7 +234,7 @@ public class PausedSceneHandler : GUIItemsManager
 	
 	private void OnRetryButtonClicked()
 	{
-        mbResumeButtonCliked = true;
+        mbResumeButtonClicked = true;
 		mGameManager.LoadLevel(mGameManager.LevelNumber);
 		
 		PlaySoundOnExit();
@@ -248,7 +248,7 @@ public class PausedSceneHandler : GUIItemsManager
 	
 	private void OnPlayButtonClicked()
 	{
-        mbResumeButtonCliked = true;
+        mbResumeButtonClicked = true;
 		_screenManager.closeScreenManager();
 		
 		mGameManager.Play();
@@ -265,7 +265,7 @@ public class PausedSceneHandler : GUIItemsManager
 		mGameManager.PlayClickSound();
 	}
 
-	private void OnUISOundButtonClicked(string pStrName)
+	private void OnMusicButtonClicked(string pStrName)
 	{	
 		mGameManager.PlayClickSound();
 
