@@ -166,7 +166,7 @@ public class MainMenuHandler : GUIItemsManager
 		
 		// The beam camera copies the main camera's position; the beam sprite sits at z = 10 in
 		// front of it.
-		moBeamCamera = (Camera)Instantiate(_cBeamCamera, new Vector3(v3CameraPos.x, v3CameraPos.y, v3CameraPos.z), Quaternion.identity);
+		moBeamCamera = (Camera)Instantiate(_cBeamCamera, v3CameraPos, Quaternion.identity);
 		
  		moBeam = (GameObject)Instantiate(_oBeam, new Vector3(v3CameraPos.x, v3CameraPos.y, 10f), Quaternion.identity);
        
@@ -236,10 +236,7 @@ public class MainMenuHandler : GUIItemsManager
             // seconds. For example, 0.5 s gives 2 alpha per second.
             oCurrColor.a = Mathf.MoveTowards(oCurrColor.a, 1f, Time.deltaTime/_fFadeInTime);
 
-            msBeam.renderer.material.color = new Color(oCurrColor.r, 
-                                                       oCurrColor.g,
-                                                       oCurrColor.b,
-                                                       oCurrColor.a);
+            msBeam.renderer.material.color = oCurrColor;
 
             // The exact compare holds because MoveTowards returns the target itself once it is
             // within one step.
@@ -253,10 +250,7 @@ public class MainMenuHandler : GUIItemsManager
 
             oCurrColor.a = Mathf.MoveTowards(oCurrColor.a, 0f, Time.deltaTime/_fFadeOutTime);
 
-            msBeam.renderer.material.color = new Color(   oCurrColor.r, 
-                                                          oCurrColor.g,
-                                                          oCurrColor.b,
-                                                          oCurrColor.a);
+            msBeam.renderer.material.color = oCurrColor;
 
 			if ( msBeam.renderer.material.color.a == 0f ) 
 			{
@@ -488,7 +482,7 @@ public class MainMenuHandler : GUIItemsManager
     {
         mGameManager.PlayClickSound();
 
-        ExternalInterfaceHandler.Instance.SendRequest(eEXTERNAL_REQ_TYPE.InAppNonConsumable, "1", this.Receiver);
+        ExternalInterfaceHandler.Instance.SendRequest(eEXTERNAL_REQ_TYPE.InAppNonConsumable, "1", Receiver);
     }
 
     private void OnHelpButtonClicked()
@@ -502,8 +496,7 @@ public class MainMenuHandler : GUIItemsManager
 	private void OnSoundButtonClicked(string pStrName)
 	{
 		// Only "SoundOn" enables sound; any other name disables it.
-		bool bHideSoundFalseTrue = pStrName != "SoundOn"?false:true;
-		DataHandler.SetSoundStatus(bHideSoundFalseTrue);
+		DataHandler.SetSoundStatus(pStrName == "SoundOn");
 		mGameManager.PlayClickSound();
 		Debug.Log(pStrName);	
 	}

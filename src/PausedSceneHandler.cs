@@ -222,8 +222,7 @@ public class PausedSceneHandler : GUIItemsManager
         mbResumeButtonClicked = true;
         mGameManager.DestroyGamePlayScreen();
 
-		// "" + 1 sends the argument as the string "1".
-		ExternalInterfaceHandler.Instance.SendRequest(eEXTERNAL_REQ_TYPE.Show_FullScreen_Ads, "" + 1, null);
+		ExternalInterfaceHandler.Instance.SendRequest(eEXTERNAL_REQ_TYPE.Show_FullScreen_Ads, "1", null);
 		
 		_screenManager.LoadScreen("MainMenuScreen");
 		
@@ -241,7 +240,7 @@ public class PausedSceneHandler : GUIItemsManager
 		
 		_screenManager.closeScreenManager();
 		
-		ExternalInterfaceHandler.Instance.SendRequest(eEXTERNAL_REQ_TYPE.Show_FullScreen_Ads, "" + 1, null);
+		ExternalInterfaceHandler.Instance.SendRequest(eEXTERNAL_REQ_TYPE.Show_FullScreen_Ads, "1", null);
 		
 		ExternalInterfaceHandler.Instance.ExternalBackGroundAds = eEXTERNAL_BackGround_FullAds.Deactivate;
 	}
@@ -260,8 +259,7 @@ public class PausedSceneHandler : GUIItemsManager
 	
 	private void OnSoundButtonClicked(string pStrName)
 	{
-		bool bHideSoundFalseTrue = pStrName != "SoundOn"?false:true;
-		DataHandler.SetSoundStatus(bHideSoundFalseTrue);
+		DataHandler.SetSoundStatus(pStrName == "SoundOn");
 		mGameManager.PlayClickSound();
 	}
 
